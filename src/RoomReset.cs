@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Records the starting position of each listed room object so they can be compared against or
+/// restored later.
+/// </summary>
+public class RoomReset : MonoBehaviour {
+
+    public List<GameObject> roomObjects;
+    private List<Vector3> objectTransforms;
+    private PlayerNav MCKill;
+    private float killTimer;
+    private float killTimer2;
+    private bool killed = false;
+    private bool inRoom;
+
+    // Use this for initialization
+    void Start () {
+        MCKill = GameObject.Find("MC").GetComponent<PlayerNav>();
+        objectTransforms = new List<Vector3>();
+        int i = 0;
+        foreach(GameObject go in roomObjects)
+        {
+            if(go != null)
+            {
+                // Null entries are skipped, so objectTransforms can be shorter than roomObjects
+                // and its indices need not line up with it.
+                objectTransforms.Add(go.transform.position);
+                i += 1;
+            }
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+}
