@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's navigation component; RoomReset looks it up on MC.
+/// </summary>
+public class PlayerNav : MonoBehaviour {
+}
