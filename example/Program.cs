@@ -107,8 +107,9 @@ public static class Program {
                     unknown += " unknown key: " + word;
             }
             Engine.Frame(keys);
-            output.WriteLine(See() + unknown + (GameObject.Find("MC") != mc ? " | level loaded again" : ""));
-            mc = GameObject.Find("MC");
+            GameObject now = GameObject.Find("MC");
+            output.WriteLine(See() + unknown + (now != mc ? " | level loaded again" : ""));
+            mc = now;
         }
     }
 

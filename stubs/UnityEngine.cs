@@ -172,7 +172,7 @@ namespace UnityEngine
             hitInfo = default;
             direction = direction * (1 / MathF.Sqrt(direction.x * direction.x + direction.y * direction.y + direction.z * direction.z));
             float nearest = maxDistance;
-            foreach (var c in Engine.objects.SelectMany(o => o.components).OfType<Collider>())
+            foreach (var c in Engine.All<Collider>())
             {
                 Vector3 o = origin - c.transform.position, h = c.size * 0.5f;
                 float enter = float.MinValue, exit = float.MaxValue;
@@ -207,6 +207,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
+        internal static IEnumerable<T> All<T>() => objects.SelectMany(o => o.components).OfType<T>();
+
         // Loads a scene at once, as the player loads its first scene.
         public static void Load(string sceneName)
         {
@@ -221,14 +223,14 @@ namespace UnityEngine
         {
             Input.held = new HashSet<KeyCode>(keys);
             Time.time += 0.02f;
-            var scripts = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var scripts = All<MonoBehaviour>().ToList();
             foreach (var s in scripts.Where(s => s.enabled && !s.started))
             {
                 s.started = true;
                 Send(s, "Start");
             }
             scripts.ForEach(s => Send(s, "FixedUpdate"));
-            var colliders = objects.SelectMany(o => o.components).OfType<Collider>().ToList();
+            var colliders = All<Collider>().ToList();
             var now = new HashSet<(Collider, Collider)>();
             foreach (var a in colliders)
                 foreach (var b in colliders.Where(b => b != a && (a.isTrigger || b.isTrigger) && a.Overlaps(b)))
