@@ -36,10 +36,9 @@ public static class Level {
         camera.AddComponent<Camera>();
         camera.AddComponent<FollowPlayer>();
 
-        // The lever stands half a unit above its pivot on the ground and starts tilted left.
+        // The lever stands on its pivot at foot height; its art leans left unturned.
         GameObject pivot = Place("Pivot", 5, 0);
-        GameObject lever = Place("Lever", 5, 0.5f);
-        lever.transform.RotateAround(pivot.transform.position, new Vector3(0, 0, 1), 45);
+        GameObject lever = Place("Lever", 5, 0.2f);
         lever.AddComponent<SpriteRenderer>().color = orange;
         lever.AddComponent<Collider>().size = new Vector3(0.5f, 0.5f, 1);
         SwitchFlip flip = lever.AddComponent<SwitchFlip>();

@@ -35,7 +35,7 @@ public class SwitchFlip : MonoBehaviour {
                 {
                     // Casts one unit right from a point one unit below the player, so the lever
                     // only reacts when it is directly ahead at foot height.
-                    if (Physics.Raycast(new Vector3(MC.transform.position.x, MC.transform.position.y - 1, 0), transform.TransformDirection(Vector3.right), out hit, 1f))
+                    if (Physics.Raycast(new Vector3(MC.transform.position.x, MC.transform.position.y - 1, 0), Vector3.right, out hit, 1f))
                     {
                         if (hit.collider.gameObject == this.gameObject)
                         {
@@ -74,7 +74,7 @@ public class SwitchFlip : MonoBehaviour {
                 {
                     // Casts left when the player faces left; the left arrow is checked first here,
                     // but each branch gives the same outcome as its counterpart.
-                    if (Physics.Raycast(new Vector3(MC.transform.position.x, MC.transform.position.y - 1, 0), transform.TransformDirection(Vector3.left), out hit, 1f))
+                    if (Physics.Raycast(new Vector3(MC.transform.position.x, MC.transform.position.y - 1, 0), Vector3.left, out hit, 1f))
                     {
                         if (hit.collider.gameObject == this.gameObject)
                         {

@@ -140,8 +140,6 @@ namespace UnityEngine
             eulerAngles.z = ((eulerAngles.z + angle) % 360 + 360) % 360;
         }
 
-        public Vector3 TransformDirection(Vector3 direction) => Turn(direction, eulerAngles.z);
-
         static Vector3 Turn(Vector3 v, float angle)
         {
             float r = angle * MathF.PI / 180, cos = MathF.Cos(r), sin = MathF.Sin(r);

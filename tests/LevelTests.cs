@@ -30,10 +30,10 @@ public class LevelTests {
     [Fact]
     public void LeverTipsRightFromTheLeftAndBackFromTheRight () {
         Frames(60, KeyCode.LeftShift, KeyCode.RightArrow);
-        Assert.Equal(315, LeverAngle());
+        Assert.Equal(270, LeverAngle());
         Assert.Equal(new[] { 1.05f, 0.05f, -0.95f, -1.95f }, Platforms());
         Frames(1, KeyCode.LeftShift, KeyCode.LeftArrow);
-        Assert.Equal(45, LeverAngle());
+        Assert.Equal(0, LeverAngle());
         Assert.Equal(new[] { -1.95f, -0.95f, 0.05f, 1.05f }, Platforms());
     }
 
@@ -46,11 +46,11 @@ public class LevelTests {
         Color own = sprite.color;
         sprite.color = new Color(0, 0, 1, 1);
         Frames(1, KeyCode.LeftShift, KeyCode.RightArrow);
-        Assert.Equal(45, LeverAngle());
+        Assert.Equal(0, LeverAngle());
         Assert.Equal(new[] { -1.95f, -0.95f, 0.05f, 1.05f }, Platforms());
         sprite.color = own;
         Frames(1, KeyCode.LeftShift, KeyCode.RightArrow);
-        Assert.Equal(315, LeverAngle());
+        Assert.Equal(270, LeverAngle());
     }
 
     [Fact]
