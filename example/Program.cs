@@ -107,13 +107,12 @@ public static class Program {
             }
             Engine.Frame(keys);
             GameObject now = GameObject.Find("MC");
-            output.WriteLine(See() + unknown + (now != mc ? " | level loaded again" : ""));
+            output.WriteLine(See(now) + unknown + (now != mc ? " | level loaded again" : ""));
             mc = now;
         }
     }
 
-    static string See () {
-        GameObject mc = GameObject.Find("MC");
+    static string See (GameObject mc) {
         string platforms = string.Join(" ", new[] { "P1", "P2", "P3", "P4" }.Select(p => GameObject.Find(p).transform.position.y.ToString("F2")));
         return "t " + Time.time.ToString("F2")
             + " | MC " + mc.transform.position + (mc.GetComponent<PlayerWalk>().facingRight ? " right" : " left")
