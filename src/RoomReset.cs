@@ -8,8 +8,8 @@ using UnityEngine;
 public class RoomReset : MonoBehaviour {
 
     public List<GameObject> roomObjects;
-    private List<Vector3> objectTransforms;
-    private PlayerNav MCKill;
+    private List<Vector3> objectPositions;
+    private PlayerNav MCNav;
     private float killTimer;
     private float killTimer2;
     private bool killed = false;
@@ -17,16 +17,16 @@ public class RoomReset : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        MCKill = GameObject.Find("MC").GetComponent<PlayerNav>();
-        objectTransforms = new List<Vector3>();
+        MCNav = GameObject.Find("MC").GetComponent<PlayerNav>();
+        objectPositions = new List<Vector3>();
         int i = 0;
         foreach(GameObject go in roomObjects)
         {
             if(go != null)
             {
-                // Null entries are skipped, so objectTransforms can be shorter than roomObjects
+                // Null entries are skipped, so objectPositions can be shorter than roomObjects
                 // and its indices need not line up with it.
-                objectTransforms.Add(go.transform.position);
+                objectPositions.Add(go.transform.position);
                 i += 1;
             }
         }

@@ -105,8 +105,8 @@ public class LevelTests {
         List<Vector3> start = room.roomObjects.Where(o => o != null).Select(o => o.transform.position).ToList();
         Frames(1);
         BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-        Assert.Equal(start, (List<Vector3>)typeof(RoomReset).GetField("objectTransforms", flags).GetValue(room));
-        Assert.Same(mc.GetComponent<PlayerNav>(), typeof(RoomReset).GetField("MCKill", flags).GetValue(room));
+        Assert.Equal(start, (List<Vector3>)typeof(RoomReset).GetField("objectPositions", flags).GetValue(room));
+        Assert.Same(mc.GetComponent<PlayerNav>(), typeof(RoomReset).GetField("MCNav", flags).GetValue(room));
     }
 
     [Fact]
