@@ -19,7 +19,6 @@ public class RoomReset : MonoBehaviour {
     void Start () {
         MCNav = GameObject.Find("MC").GetComponent<PlayerNav>();
         objectPositions = new List<Vector3>();
-        int i = 0;
         foreach(GameObject go in roomObjects)
         {
             if(go != null)
@@ -27,7 +26,6 @@ public class RoomReset : MonoBehaviour {
                 // Null entries are skipped, so objectPositions can be shorter than roomObjects
                 // and its indices need not line up with it.
                 objectPositions.Add(go.transform.position);
-                i += 1;
             }
         }
     }
