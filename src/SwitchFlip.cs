@@ -45,7 +45,7 @@ public class SwitchFlip : MonoBehaviour {
                             {
                                 // A -90 degree turn about the Z axis through rotAround tips the
                                 // lever to the right.
-                                transform.RotateAround(rotAround.transform.position, new Vector3(0.0f, 0.0f, 1.0f), -90);
+                                transform.RotateAround(rotAround.transform.position, Vector3.forward, -90);
                                 isLeft = false;
                                 // Right tilt gives fixed heights p1 1.05 down to p4 -1.95, one
                                 // unit apart; only Y changes and Z is forced to 0.
@@ -56,7 +56,7 @@ public class SwitchFlip : MonoBehaviour {
                             }
                             else if (Input.GetKey(KeyCode.LeftArrow) && !isLeft || (Input.GetKey(KeyCode.LeftArrow) && straight))
                             {
-                                transform.RotateAround(rotAround.transform.position, new Vector3(0.0f, 0.0f, 1.0f), 90);
+                                transform.RotateAround(rotAround.transform.position, Vector3.forward, 90);
                                 isLeft = true;
                                 // Left tilt is the mirror image: p1 -1.95 up to p4 1.05.
                                 p1.transform.position = new Vector3(p1.transform.position.x, -1.95f, 0);
@@ -80,7 +80,7 @@ public class SwitchFlip : MonoBehaviour {
                         {
                             if (Input.GetKey(KeyCode.LeftArrow) && !isLeft || (Input.GetKey(KeyCode.LeftArrow) && straight))
                             {
-                                transform.RotateAround(rotAround.transform.position, new Vector3(0.0f, 0.0f, 1.0f), 90);
+                                transform.RotateAround(rotAround.transform.position, Vector3.forward, 90);
                                 isLeft = true;
                                 p1.transform.position = new Vector3(p1.transform.position.x, -1.95f, 0);
                                 p2.transform.position = new Vector3(p2.transform.position.x, -0.95f, 0);
@@ -90,7 +90,7 @@ public class SwitchFlip : MonoBehaviour {
                             }
                             else if (Input.GetKey(KeyCode.RightArrow) && isLeft || (Input.GetKey(KeyCode.RightArrow) && straight))
                             {
-                                transform.RotateAround(rotAround.transform.position, new Vector3(0.0f, 0.0f, 1.0f), -90);
+                                transform.RotateAround(rotAround.transform.position, Vector3.forward, -90);
                                 isLeft = false;
                                 p1.transform.position = new Vector3(p1.transform.position.x, 1.05f, 0);
                                 p2.transform.position = new Vector3(p2.transform.position.x, 0.05f, 0);
